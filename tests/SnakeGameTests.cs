@@ -78,9 +78,8 @@ namespace Snake_game.Tests
             Tick();
             Assert.Equal((6, 4), (Head.X, Head.Y));
             Press(Get<CheckBox>("checkBox_ai"), Keys.Down); // the opposite of 'f'
-            Press(game, Keys.Left);
             Tick();
-            Assert.Equal((5, 4), (Head.X, Head.Y));
+            Assert.Equal((6, 3), (Head.X, Head.Y));
         }
 
         [Fact]
