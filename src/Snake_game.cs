@@ -375,6 +375,7 @@ namespace Snake_game
                             if (p1.placed == true)
                                 placed_count++;//reset em todos os power-ups para que somente 1 spawne como máximo
                         }
+                        spawn_powerup();
                     }
 
                     // A running effect keeps being invoked every tick until effect_end clears its
@@ -575,9 +576,10 @@ namespace Snake_game
         void effect_speed_up()
         {
             effect(speed_up);
-            // Halves the saved interval: 300 ms becomes 150 ms.
+            // Halves the saved interval: 300 ms becomes 150 ms, and 1 ms stays at the 1 ms minimum.
             int new_speed = Convert.ToInt32(timer_intr * 0.5);
-            timer.Interval = new_speed;
+            if (new_speed > 0) timer.Interval = new_speed;
+            else timer.Interval = 1;
             effect_end(speed_up);
         }
         void effect_slow_down()

@@ -165,6 +165,51 @@ namespace Snake_game.Tests
             Assert.True(Get<bool>("player_alive"));
         }
 
+        /// <summary>Gives the game's draws in the order listed, then random ones.</summary>
+        class Draws : Random
+        {
+            readonly Queue<int> values;
+            public Draws(params int[] values) { this.values = new Queue<int>(values); }
+            public override int Next(int min, int max) => values.Count > 0 ? values.Dequeue() : base.Next(min, max);
+        }
+
+        [Fact]
+        public void After_a_dot_a_power_up_may_be_placed_and_Slow_down_runs_its_ticks()
+        {
+            Get<TextBox>("textBox_speed").Text = "100";
+            Set("random", new Draws(20, 20, 0)); // new dot at (20,20), then a draw of 0
+            PutDot(6, 5);
+            Tick();
+            Assert.Equal(0, Cells(Color.Blue) + Cells(Color.Orange));
+
+            // A draw of 1 is Slow down; its first cell, the dot's, is taken, so it goes to the next.
+            Set("random", new Draws(21, 21, 1, 21, 21, 9, 5));
+            PutDot(7, 5);
+            Tick();
+            Assert.Equal(Color.Blue, Matriz[9, 5]);
+            Assert.Equal(Color.White, Matriz[21, 21]);
+
+            Tick(2); // onto (9,5)
+            Assert.Equal(400, Get<Timer>("timer").Interval);
+            Assert.Equal("Slow down", Get<Label>("label_powerup").Text);
+            Tick(19);
+            Assert.Equal(100, Get<Timer>("timer").Interval);
+            Assert.Equal("", Get<Label>("label_powerup").Text);
+        }
+
+        [Theory]
+        [InlineData("100", 50)]
+        [InlineData("", 1)]
+        public void Speed_up_halves_the_tick_but_not_below_1_ms(string speed, int halved)
+        {
+            Get<TextBox>("textBox_speed").Text = speed;
+            Set("random", new Draws(20, 20, 2, 8, 5)); // new dot, then Speed up at (8,5)
+            PutDot(6, 5);
+            Tick(3);
+            Assert.Equal(halved, Get<Timer>("timer").Interval);
+            Assert.Equal("Speed up", Get<Label>("label_powerup").Text);
+        }
+
         [Fact]
         public void A_new_record_is_saved_when_the_form_closes()
         {
