@@ -85,9 +85,9 @@ namespace Snake_game
             this.button_pause.Name = "button_pause";
             this.button_pause.Size = new System.Drawing.Size(75, 23);
             this.button_pause.TabIndex = 5;
+            this.button_pause.TabStop = false;
             this.button_pause.Text = "pause";
             this.button_pause.UseVisualStyleBackColor = true;
-            this.button_pause.Visible = false;
             this.button_pause.Click += new System.EventHandler(this.button_pause_Click);
             // 
             // checkBox_ai

@@ -97,6 +97,7 @@ namespace Snake_game
                 p.on= false;
             }
             score = 0;
+            is_paused = false;
             player_alive = true;
             player_pos.X = 5;
             player_pos.Y = 5;
@@ -496,7 +497,7 @@ namespace Snake_game
         
 
         /// <summary>
-        /// is_paused is never changed here, so every call takes the stop branch.
+        /// Esc (the form's CancelButton) stops the round, and Esc again resumes it.
         /// </summary>
         public void pause()
         {
@@ -511,6 +512,7 @@ namespace Snake_game
                 timer.Stop();
                 button1_try_again.Enabled = true;
             }
+            is_paused = !is_paused;
         }
         private void button1_try_again_Click(object sender, EventArgs e)
         {

@@ -211,6 +211,30 @@ namespace Snake_game.Tests
         }
 
         [Fact]
+        public void Esc_pauses_and_resumes_and_Try_again_starts_a_new_round()
+        {
+            Timer timer = Get<Timer>("timer");
+            Button try_again = Get<Button>("button1_try_again");
+            timer.Start(); // as Form1_Load left it
+            PutDot(0, 29);
+            Tick(2);
+            game.CancelButton.PerformClick(); // what Esc does
+            Assert.False(timer.Enabled);
+            Assert.True(try_again.Enabled);
+            game.CancelButton.PerformClick();
+            Assert.True(timer.Enabled);
+            Assert.False(try_again.Enabled);
+            Assert.Equal((7, 5), (Head.X, Head.Y));
+
+            game.CancelButton.PerformClick();
+            try_again.PerformClick();
+            Assert.Equal((5, 5), (Head.X, Head.Y));
+            Assert.True(timer.Enabled);
+            game.CancelButton.PerformClick();
+            Assert.False(timer.Enabled);
+        }
+
+        [Fact]
         public void A_new_record_is_saved_when_the_form_closes()
         {
             Settings.Default.Recorde = 0;
