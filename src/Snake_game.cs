@@ -96,6 +96,8 @@ namespace Snake_game
                 p.placed= false;
                 p.on= false;
             }
+            tick = 0; //nenhum efeito continua na nova rodada
+            label_powerup.Text = "";
             score = 0;
             is_paused = false;
             player_alive = true;

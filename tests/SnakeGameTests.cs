@@ -195,6 +195,21 @@ namespace Snake_game.Tests
             Tick(19);
             Assert.Equal(100, Get<Timer>("timer").Interval);
             Assert.Equal("", Get<Label>("label_powerup").Text);
+
+            // A round that ends during an effect ends it: the next round's Slow down runs its own 20 ticks.
+            Set("random", new Draws(20, 20, 1, 28, 7));
+            Press(game, Keys.Down);
+            PutDot(28, 6);
+            Tick(2); // onto Slow down at (28,7)
+            Press(game, Keys.Right);
+            Tick(2); // into the wall
+            Set("random", new Draws(20, 20, 1, 8, 5));
+            PutDot(6, 5);
+            Tick(3); // onto Slow down at (8,5)
+            Assert.Equal(400, Get<Timer>("timer").Interval);
+            Tick(19);
+            Assert.Equal(100, Get<Timer>("timer").Interval);
+            Assert.Equal("", Get<Label>("label_powerup").Text);
         }
 
         [Theory]
