@@ -398,14 +398,13 @@ namespace Snake_game
         }
         private void Form1_KeyDown(object sender, KeyEventArgs e)
         {
-            // Key codes 37 to 40 are the Left, Up, Right and Down arrows.
-            if (e.KeyValue == 37 & player_last_direction != 'd') //tecla esquerda
+            if (e.KeyCode == Keys.Left & player_last_direction != 'd') //tecla esquerda
                 player_direction = 'e';
-            if (e.KeyValue == 38 & player_last_direction != 't') //tecla para cima
+            if (e.KeyCode == Keys.Up & player_last_direction != 't') //tecla para cima
                 player_direction = 'f';
-            if (e.KeyValue == 39 & player_last_direction != 'e') //tecla para direita
+            if (e.KeyCode == Keys.Right & player_last_direction != 'e') //tecla para direita
                 player_direction = 'd';
-            if (e.KeyValue == 40 & player_last_direction != 'f') //tecla para baixo
+            if (e.KeyCode == Keys.Down & player_last_direction != 'f') //tecla para baixo
                 player_direction = 't';
 
         }
