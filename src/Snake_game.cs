@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -261,9 +260,7 @@ namespace Snake_game
 
             // Must run before start_game, which walks Powers and would hit null entries otherwise.
             set_power_ups();
-            Point pos;
-            pos = new Point();
-            pos = new Point(10, 10);
+            Point pos = new Point(10, 10);
             int count = 0;
             for (int i = 0; i < grid_size; i++) //percorre o grid colocando 1 picturebox por iteração
             {
@@ -563,7 +560,7 @@ namespace Snake_game
             slow_down.on = false;
             slow_down.placed = false;
             slow_down.ticks = 20;
-            slow_down.name = "Slow down"; ;
+            slow_down.name = "Slow down";
             //speed_up-------------------------------
             speed_up.code = 2;
             speed_up.Effect = effect_speed_up;
